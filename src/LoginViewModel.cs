@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
+using CommunityToolkit.Mvvm.Input;
 
 namespace VPN_Client_WPF
 {
@@ -74,7 +75,7 @@ namespace VPN_Client_WPF
                 if (_model.IsRembember != value)
                 {
                     _model.IsRembember = value;
-                    RaisePropertyChanged("IsRemeber");
+                    RaisePropertyChanged("IsRemember");
                 }
             }
         }

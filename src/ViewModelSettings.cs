@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Input;
+using CommunityToolkit.Mvvm.Input;
 
 namespace VPN_Client_WPF
 {

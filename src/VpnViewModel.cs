@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using CommunityToolkit.Mvvm.Input;
 
 namespace VPN_Client_WPF
 {
@@ -348,6 +349,7 @@ namespace VPN_Client_WPF
 
         private void CloseWindow()
         {
+            Application.Current.MainWindow.Close();
         }
     }
 }
