@@ -12,12 +12,18 @@ namespace VPN_Client_WPF
     public partial class Login : MetroWindow
     {
         /// <summary>
-        /// Startup window named by StartupUri in App.xaml. It only builds the password box.
+        /// Startup window named by StartupUri in App.xaml. The password box shows the remembered
+        /// password and hands each change to the view model, as a PasswordBox can't be bound.
         /// </summary>
         public Login()
         {
             InitializeComponent();
-          
+            PasswordBox.Password = ((LoginViewModel)DataContext).UserPassword;
+        }
+
+        private void PasswordBox_PasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((LoginViewModel)DataContext).UserPassword = PasswordBox.Password;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Management;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Documents;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
@@ -27,7 +28,13 @@ namespace VPN_Client_WPF
             
          
             InitializeComponent();
-
+            // openvpn's output arrives on another thread, so the log is replaced through the Dispatcher.
+            ((VpnViewModel)DataContext).PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "LogDisplay")
+                    Dispatcher.BeginInvoke(new System.Action(() =>
+                        RichTextLog.Document = new FlowDocument(new Paragraph(new Run(((VpnViewModel)DataContext).LogDisplay)))));
+            };
 
         }
 
@@ -46,6 +53,8 @@ namespace VPN_Client_WPF
             // Replaces Login as the application's main window, so later lookups of
             // Application.Current.MainWindow find this window.
             Application.Current.MainWindow = this;
+            // LaunchOpenVpn reads the selected server, so one is selected from the start.
+            cbServers.SelectedIndex = 0;
         }
 
         public void ClosePromptWindow()
