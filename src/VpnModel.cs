@@ -187,13 +187,13 @@ namespace VPN_Client_WPF
 				{
 					connnection_type_log += "[SSL] ";
 
+                    // Launch a custom tunnel
+                    LaunchStunnel();
                     // Set communiction points
 	                string accept = "127.0.0.1:"+Properties.Settings.Default.xml_stunnel_aceept_port;
 					string connect = server_ip + ":" + Properties.Settings.Default.xml_stunnel_connect_port;
                     // Rebuild custom connection based on who we want to connect to
 					BuildSSLConfig(accept, connect);
-                    // Launch a custom tunnel
-                    LaunchStunnel();
 					// Set the openvpn connecting and entry points to localhost, through the tunnel
 					main_options_args = "--config " + Properties.Resources.PATH_CFG_OVPN_TCP + pull_options_args + " --remote 127.0.0.1 "+Properties.Settings.Default.xml_stunnel_aceept_port;
                 }

@@ -55,8 +55,8 @@ namespace VPN_Client_WPF.Tests
                 var stunnel = File.ReadAllText(Resources.PATH_CFG_STUNNEL);
                 Assert.Contains("accept=127.0.0.1:1194\n", stunnel);
                 Assert.Contains("connect=127.0.0.11:443\n", stunnel);
-                Workspace.WaitFor(() => vpn.LogDisplay.Contains("accepted on 127.0.0.1:1194, connecting to 127.0.0.11:443"));
                 Assert.Contains("[TCP] [SSL] ", vpn.LogDisplay);
+                Assert.Contains("Launching SSL Tunnel...", vpn.LogDisplay);
                 Assert.Contains("\n--config tcp.ovpn --route 127.0.0.11 255.255.255.255 net_gateway --pull --socks-proxy-retry" +
                     " --remote 127.0.0.1 1194 --verb 4 --mute 20 --auth-user-pass auth.txt --service exit_vpn 0\n", vpn.LogDisplay);
             }

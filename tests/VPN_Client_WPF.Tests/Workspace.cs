@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -28,7 +29,11 @@ namespace VPN_Client_WPF.Tests
 
         public Workspace(bool api = true)
         {
-            Settings.Default.Reset();
+            // Each setting back to its default and saved (under Mono, Reset keeps an earlier run's values).
+            foreach (SettingsProperty property in Settings.Default.Properties)
+                Settings.Default[property.Name] = TypeDescriptor.GetConverter(property.PropertyType)
+                    .ConvertFromString((string)property.DefaultValue);
+            Settings.Default.Save();
             Directory.CreateDirectory(_folder);
             Environment.CurrentDirectory = _folder;
             if (api)
