@@ -25,7 +25,7 @@ namespace VPN_Client_WPF.Tests
         readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly ApiServer _api;
 
-        public readonly List<string> Events = new List<string>();
+        readonly List<string> _events = new List<string>();
 
         public Workspace(bool api = true)
         {
@@ -55,14 +55,14 @@ namespace VPN_Client_WPF.Tests
 
         void Record(object sender, PropertyChangedEventArgs e)
         {
-            lock (Events)
-                Events.Add(e.PropertyName);
+            lock (_events)
+                _events.Add(e.PropertyName);
         }
 
         public bool Raised(string name)
         {
-            lock (Events)
-                return Events.Contains(name);
+            lock (_events)
+                return _events.Contains(name);
         }
 
         public LoginModel SignIn(string user, string password)
