@@ -45,7 +45,8 @@ namespace VPN_Client_WPF
             try
             {
                 _userName = Properties.Settings.Default.vpn_username;
-                _userPassword = Properties.Settings.Default.vpn_password;
+                _userPassword = Encoding.UTF8.GetString(ProtectedData.Unprotect(
+                    Convert.FromBase64String(Properties.Settings.Default.vpn_password), null, DataProtectionScope.CurrentUser));
             }
 
             catch
@@ -55,7 +56,8 @@ namespace VPN_Client_WPF
 
         private void WriteData()
         {
-            string[] lines = {Properties.Settings.Default.vpn_username, Properties.Settings.Default.vpn_password};
+            // OpenVPN's --auth-user-pass reads the password from this file as plain text.
+            string[] lines = {Properties.Settings.Default.vpn_username, _userPassword};
             File.WriteAllLines(Properties.Resources.PATH_AUTHFILE, lines);
         }
 
@@ -74,7 +76,9 @@ namespace VPN_Client_WPF
                     _isLogged = 1;
                     _logDisplay += "Login successful!\n";
                     Properties.Settings.Default.vpn_username = _userName;
-                    Properties.Settings.Default.vpn_password = _userPassword;
+                    // Kept encrypted for this Windows user only.
+                    Properties.Settings.Default.vpn_password = Convert.ToBase64String(ProtectedData.Protect(
+                        Encoding.UTF8.GetBytes(_userPassword), null, DataProtectionScope.CurrentUser));
                     Properties.Settings.Default.Save();
                     WriteData();
                 }

@@ -86,7 +86,7 @@ namespace VPN_Client_WPF
             get { return Properties.Settings.Default.settings_dpi_obfsproxy; }
             set
             {
-                Properties.Settings.Default.settings_dpi_obfsproxy = 0;
+                Properties.Settings.Default.settings_dpi_obfsproxy = value;
                 Properties.Settings.Default.Save();
             }
         }

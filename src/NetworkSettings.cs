@@ -28,9 +28,10 @@ namespace VPN_Client_WPF
             string[] adapters = GetDNS(_active_network);
             if (adapters != null)
             {
-                // Expects at least two entries in the returned list.
+                // A list of one server leaves the second empty.
                 _default_dns1 = adapters[0];
-                _default_dns2 = adapters[1];
+                if (adapters.Length > 1)
+                    _default_dns2 = adapters[1];
             }
             else
             {
@@ -95,6 +96,7 @@ namespace VPN_Client_WPF
             p1.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             // Start does not wait for netsh, so the adapter may still be up when this returns.
             p1.Start();
+            p1.Dispose();
             // Saving the name lets EnableAdapter restore it, even in a later run.
             Properties.Settings.Default.string_disabled_nic = _name_active_network;
             Properties.Settings.Default.Save();
@@ -115,6 +117,7 @@ namespace VPN_Client_WPF
             p1.StartInfo.CreateNoWindow = true;
             p1.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             p1.Start();
+            p1.Dispose();
 
             return null;
         }
@@ -145,8 +148,8 @@ namespace VPN_Client_WPF
         }
         /// <summary>
         /// Only the first IP-enabled adapter with this description is changed. A dns1 of "0" passes
-        /// a null list, resetting DNS to automatic. Otherwise dns1 and dns2 become a two-entry
-        /// search order.
+        /// a null list, resetting DNS to automatic. Otherwise dns1 and dns2 become the search order,
+        /// an empty dns2 left out.
         /// </summary>
         public void SetDNS(string desc, string dns1 = "0", string dns2 = "0")
         {
@@ -170,7 +173,7 @@ namespace VPN_Client_WPF
                     }
                     else
                     {
-                        newDNS["DNSServerSearchOrder"] = resulting_dns.Split(',');
+                        newDNS["DNSServerSearchOrder"] = resulting_dns.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     }
                     mo.InvokeMethod("SetDNSServerSearchOrder", newDNS, null);
                     return;

@@ -187,13 +187,13 @@ namespace VPN_Client_WPF
 				{
 					connnection_type_log += "[SSL] ";
 
-                    // Launch a custom tunnel
-                    LaunchStunnel();
                     // Set communiction points
 	                string accept = "127.0.0.1:"+Properties.Settings.Default.xml_stunnel_aceept_port;
 					string connect = server_ip + ":" + Properties.Settings.Default.xml_stunnel_connect_port;
                     // Rebuild custom connection based on who we want to connect to
 					BuildSSLConfig(accept, connect);
+                    // Launch a custom tunnel
+                    LaunchStunnel();
 					// Set the openvpn connecting and entry points to localhost, through the tunnel
 					main_options_args = "--config " + Properties.Resources.PATH_CFG_OVPN_TCP + pull_options_args + " --remote 127.0.0.1 "+Properties.Settings.Default.xml_stunnel_aceept_port;
                 }
@@ -357,10 +357,10 @@ namespace VPN_Client_WPF
 			request.AddHeader("Authorization", "Bearer " + Properties.Settings.Default.OAUTH_TOKEN);
 			IRestResponse response = client.Execute(request);
 			string JSONresult = response.Content;
-			JArray array = (JArray)JObject.Parse(JSONresult)["data"];
 			List<ServerInfo> servers = new List<ServerInfo>();
 			try
 			{
+				JArray array = (JArray)JObject.Parse(JSONresult)["data"];
 				foreach (var item in array)
 				{
 					var obj = (JObject)item;
@@ -378,7 +378,7 @@ namespace VPN_Client_WPF
 			catch
 			{
 				this._errorMessage = "Could not load server list.\nCheck you internet connection and restart the application.";
-                PropertyChanged(this, new PropertyChangedEventArgs("ErrorEvent"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("ErrorEvent"));
 				return;
 			}
 			this._serverList = servers;
@@ -427,7 +427,7 @@ namespace VPN_Client_WPF
 			catch
 			{
 				this._errorMessage = "Could not load server list.\nCheck you internet connection and restart the application.";
-                PropertyChanged(this, new PropertyChangedEventArgs("ErrorEvent"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("ErrorEvent"));
 			}
 
 		}

@@ -36,6 +36,9 @@ namespace VPN_Client_WPF
             _model.PropertyChanged += handle_ConnectChanged;
             _model.PropertyChanged += handle_ErrorHandling;
             _model.PropertyChanged += handle_BringToFront;
+            // A fetch that failed while the model was built is reported now that it is heard.
+            if (_model.ErrorMessage != "")
+                handle_ErrorHandling(_model, new PropertyChangedEventArgs("ErrorEvent"));
         }
 
         public void handle_OpenOutput(object sender, PropertyChangedEventArgs e)
@@ -77,6 +80,8 @@ namespace VPN_Client_WPF
         {
             if (e.PropertyName == "ConnectChanged")
             {
+                if (_model.IsConnected == 0)
+                    _justDisconnected = 1;
                 RaisePropertyChanged("ConnectButton");
                 RaisePropertyChanged("EnabledCombobox");
             }

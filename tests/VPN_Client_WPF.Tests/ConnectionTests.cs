@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Management;
 using System.Net.NetworkInformation;
 using VPN_Client_WPF.Properties;
 using Xunit;
@@ -57,6 +58,7 @@ namespace VPN_Client_WPF.Tests
                 Assert.Contains("connect=127.0.0.11:443\n", stunnel);
                 Assert.Contains("[TCP] [SSL] ", vpn.LogDisplay);
                 Assert.Contains("Launching SSL Tunnel...", vpn.LogDisplay);
+                Workspace.WaitFor(() => vpn.LogDisplay.Contains("accepted on 127.0.0.1:1194, connecting to 127.0.0.11:443"));
                 Assert.Contains("\n--config tcp.ovpn --route 127.0.0.11 255.255.255.255 net_gateway --pull --socks-proxy-retry" +
                     " --remote 127.0.0.1 1194 --verb 4 --mute 20 --auth-user-pass auth.txt --service exit_vpn 0\n", vpn.LogDisplay);
             }
@@ -80,6 +82,41 @@ namespace VPN_Client_WPF.Tests
             }
         }
 
+        // Sets the DNS order of every adapter through WMI, as Windows's own settings would; null is DHCP.
+        static void SetDnsOrders(string[] order)
+        {
+            foreach (ManagementObject adapter in new ManagementClass("Win32_NetworkAdapterConfiguration").GetInstances())
+            {
+                var parameters = adapter.GetMethodParameters("SetDNSServerSearchOrder");
+                parameters["DNSServerSearchOrder"] = order;
+                adapter.InvokeMethod("SetDNSServerSearchOrder", parameters, null);
+            }
+        }
+
+        [Fact]
+        public void AStaticDnsOfOneServerIsGivenBackAsItWasAfterTheVpnDns()
+        {
+            using (new Workspace(api: false))
+            {
+                SetDnsOrders(new[] { "127.0.0.9" });
+                try
+                {
+                    Settings.Default.xml_dns1_host = "127.0.0.53";
+                    Settings.Default.xml_dns2_host = "127.0.0.54";
+                    var network = new NetworkSettings();
+                    network.SecureDNS();
+                    network.SetDefaultDNS();
+
+                    Assert.NotEmpty(DnsOrders());
+                    Assert.All(DnsOrders(), order => Assert.Equal(new[] { "127.0.0.9" }, order));
+                }
+                finally
+                {
+                    SetDnsOrders(null);
+                }
+            }
+        }
+
         [Fact]
         public void TheKillSwitchDisablesTheAdapterWhenOpenVpnFailsAndTheNextLaunchEnablesIt()
         {
@@ -89,9 +126,10 @@ namespace VPN_Client_WPF.Tests
                 var vpn = Connect(ws, 0);
 
                 Workspace.Stop("openvpn");
-                Workspace.WaitFor(() => File.Exists("netsh.log") && vpn.IsKillSwitch == 1);
+                Workspace.WaitFor(() => File.Exists("netsh.log") && vpn.LogDisplay.Contains("Kill Switch has disabled"));
                 var adapter = Settings.Default.string_disabled_nic;
                 Assert.NotEqual("", adapter);
+                Assert.Equal(1, vpn.IsKillSwitch);
                 Assert.Equal(new[] { "interface set interface \"" + adapter + "\" disable" }, File.ReadAllLines("netsh.log"));
                 Assert.Contains("Kill Switch has disabled the device named \"" + adapter + "\"", vpn.LogDisplay);
 

@@ -7,7 +7,7 @@ namespace VPN_Client_WPF.Tests
     public class LoginTests
     {
         [Fact]
-        public void SignInWithAGoodUserSavesTheTokenTheUserAndTheAuthFile()
+        public void SignInWithAGoodUserSavesTheTokenTheUserItsProtectedPasswordAndTheAuthFile()
         {
             using (var ws = new Workspace())
             {
@@ -18,7 +18,8 @@ namespace VPN_Client_WPF.Tests
                 Settings.Default.Reload();
                 Assert.Matches("^[0-9a-f]{32}$", Settings.Default.OAUTH_TOKEN);
                 Assert.Equal("alice", Settings.Default.vpn_username);
-                Assert.Equal("correct horse", Settings.Default.vpn_password);
+                Assert.NotEqual("", Settings.Default.vpn_password);
+                Assert.DoesNotContain("correct horse", Settings.Default.vpn_password);
                 Assert.Equal(new[] { "alice", "correct horse" }, File.ReadAllLines(Resources.PATH_AUTHFILE));
             }
         }

@@ -31,5 +31,17 @@ namespace VPN_Client_WPF.Tests
                         settings.xml_stunnel_connect_port, settings.openvpn_tcp_port, settings.openvpn_udp_port });
             }
         }
+
+        [Fact]
+        public void WithNoApiAnswerTheModelIsStillMadeWithNoServersAndKeepsTheError()
+        {
+            using (new Workspace(api: false))
+            {
+                var vpn = new VpnModel();
+
+                Assert.Empty(vpn.ServerList);
+                Assert.Equal("Could not load server list.\nCheck you internet connection and restart the application.", vpn.ErrorMessage);
+            }
+        }
     }
 }
