@@ -16,7 +16,7 @@ namespace VPN_Client_WPF
         private string _errorMessage = "";
         private int _isLogged;
         private int _isKilled = 1;
-        private int _isRembemer;
+        private int _isRemember;
         private int _flag;
         private NetworkSettings _network = new NetworkSettings();
         private string _logDisplay = "";
@@ -31,12 +31,12 @@ namespace VPN_Client_WPF
         {
             if (Properties.Settings.Default.login_remember == 1)
             {
-                _isRembemer = 1;
+                _isRemember = 1;
                 ReadData();
             }
             else
             {
-                _isRembemer = 0;
+                _isRemember = 0;
             }
         }
 
@@ -227,13 +227,13 @@ namespace VPN_Client_WPF
             get { return _flag; }
         }
 
-        public int IsRembember
+        public int IsRemember
         {
-            get { return _isRembemer; }
+            get { return _isRemember; }
             set
             {
-                _isRembemer = value;
-                Properties.Settings.Default.login_remember = _isRembemer;
+                _isRemember = value;
+                Properties.Settings.Default.login_remember = _isRemember;
                 Properties.Settings.Default.Save();
             }
         }

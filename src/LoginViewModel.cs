@@ -69,12 +69,12 @@ namespace VPN_Client_WPF
 
         public int IsRemember
         {
-            get { return _model.IsRembember; }
+            get { return _model.IsRemember; }
             set
             {
-                if (_model.IsRembember != value)
+                if (_model.IsRemember != value)
                 {
-                    _model.IsRembember = value;
+                    _model.IsRemember = value;
                     RaisePropertyChanged("IsRemember");
                 }
             }

@@ -41,7 +41,7 @@ namespace VPN_Client_WPF
 		public event PropertyChangedEventHandler PropertyChanged;
 
         string _logDisplay = "";
-		string connnection_type_log = "";
+		string connection_type_log = "";
 		ServerInfo _selectedServer;
 		List<ServerInfo> _serverList = new List<ServerInfo>();
 		string _errorMessage = "";
@@ -172,7 +172,7 @@ namespace VPN_Client_WPF
 			server_ip = SelectedServer.IP.ToString().Trim();
 			String main_options_args = "";
 			String pull_options_args = "";
-			connnection_type_log = "Connection INFO: ";
+			connection_type_log = "Connection INFO: ";
 
             // Socks proxy retry was required in some previous configs but maybe not now, it remains here for backward compatibility
 			pull_options_args = " --route "+server_ip+" 255.255.255.255 net_gateway --pull --socks-proxy-retry";
@@ -180,12 +180,12 @@ namespace VPN_Client_WPF
 			// Settings sent to us from the remote server
 			if (Properties.Settings.Default.settings_tcp == 1)
 			{
-				connnection_type_log+="[TCP] ";
+				connection_type_log+="[TCP] ";
 				main_options_args = "--config " + Properties.Resources.PATH_CFG_OVPN_TCP + " --remote " + server_ip + " ";
 
 				if(Properties.Settings.Default.settings_dpi_stunnel==1 && Properties.Settings.Default.settings_dpi == 1)
 				{
-					connnection_type_log += "[SSL] ";
+					connection_type_log += "[SSL] ";
 
                     // Set communiction points
 	                string accept = "127.0.0.1:"+Properties.Settings.Default.xml_stunnel_aceept_port;
@@ -200,13 +200,13 @@ namespace VPN_Client_WPF
 			}
 			else
 			{
-                connnection_type_log += "[UDP] ";
+                connection_type_log += "[UDP] ";
 				main_options_args = "--config " + Properties.Resources.PATH_CFG_OVPN_UDP + " --remote " + server_ip + " ";
 			}
 
             // Secure DNS
 			if (Properties.Settings.Default.settings_dns == 1) {
-                connnection_type_log += "[DNS] ";
+                connection_type_log += "[DNS] ";
             }
 
             //Custom OpenVPN Settings
@@ -218,11 +218,11 @@ namespace VPN_Client_WPF
                     custom_settings = custom_settings.Replace("\n", " --");
                     custom_settings = custom_settings.Replace("\r", " ");
                     main_options_args = main_options_args + " --" + custom_settings;
-                    connnection_type_log = connnection_type_log + "\nUsing Custom OpenVPN Settings: [" + custom_settings + "]\n";
+                    connection_type_log = connection_type_log + "\nUsing Custom OpenVPN Settings: [" + custom_settings + "]\n";
                 }
               
             }
-			_logDisplay += connnection_type_log + "\n";
+			_logDisplay += connection_type_log + "\n";
 
 			// Assemble the args command for the configured process
 			vpn_process.StartInfo.Arguments = main_options_args + " --auth-user-pass " + Properties.Resources.PATH_AUTHFILE + " --service " + "exit_vpn" + " 0 ";
@@ -457,7 +457,7 @@ namespace VPN_Client_WPF
 			if (Properties.Settings.Default.settings_dns == 1)
             	_network_device.SecureDNS();
 
-            log += "\n" + connnection_type_log;
+            log += "\n" + connection_type_log;
             log += "\nConnected to VPN! Your new IP is: " + SelectedServer.IP + "\n";
             ScreenLog(log);
             PropertyChanged(this, new PropertyChangedEventArgs("SendToBack"));

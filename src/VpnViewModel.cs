@@ -93,7 +93,7 @@ namespace VPN_Client_WPF
             set { _model = value; }
         }
 
-        public bool EnebleLogin
+        public bool EnableLogin
         {
             get { return !Convert.ToBoolean(_model.IsLogged); }
         }

@@ -65,11 +65,11 @@ namespace VPN_Client_WPF.Tests
                 ws.SignIn("alice", "correct horse");
 
                 var remembered = new LoginModel();
-                Assert.Equal(1, remembered.IsRembember);
+                Assert.Equal(1, remembered.IsRemember);
                 Assert.Equal("alice", remembered.UserName);
                 Assert.Equal("correct horse", remembered.UserPassword);
 
-                remembered.IsRembember = 0;
+                remembered.IsRemember = 0;
                 Settings.Default.Reload();
                 var forgotten = new LoginModel();
                 Assert.Equal("", forgotten.UserName);
