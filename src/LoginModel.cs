@@ -131,14 +131,14 @@ namespace VPN_Client_WPF
 
         private static bool IsURLAccesible(string url)
         {
-            var myHttpWebRequest2 = (HttpWebRequest) WebRequest.Create(url);
-            myHttpWebRequest2.Timeout = 7500;
-            myHttpWebRequest2.Method = "HEAD";
+            var request = (HttpWebRequest) WebRequest.Create(url);
+            request.Timeout = 7500;
+            request.Method = "HEAD";
             try
             {
-                using (var myHttpWebResponse2 = (HttpWebResponse) myHttpWebRequest2.GetResponse())
+                using (var response = (HttpWebResponse) request.GetResponse())
                 {
-                    return myHttpWebResponse2.StatusCode == HttpStatusCode.OK;
+                    return response.StatusCode == HttpStatusCode.OK;
                 }
             }
 

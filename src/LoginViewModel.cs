@@ -21,9 +21,9 @@ namespace VPN_Client_WPF
             if (e.PropertyName == "ErrorEvent")
             {
                 var mainWindow = Application.Current.MainWindow;
-                var uw = new WrongPassword(_model.ErrorMessage, _model.Flag);
-                uw.Show();
-                uw.Focus();
+                var errorWindow = new WrongPassword(_model.ErrorMessage, _model.Flag);
+                errorWindow.Show();
+                errorWindow.Focus();
                 if (_model.Close == 1)
                 {
                     mainWindow.Close();
@@ -100,8 +100,8 @@ namespace VPN_Client_WPF
             if (IsLogged == 1)
             {
                 var mainWindow = Application.Current.MainWindow;
-                var uw = new MainWindow();
-                uw.Show();
+                var vpnWindow = new MainWindow();
+                vpnWindow.Show();
                 mainWindow.Close();
             }
         }

@@ -110,8 +110,8 @@ namespace VPN_Client_WPF
                     // With no openvpn process running, this signals the named exit_vpn event. A
                     // missing event throws and is ignored. The 500 ms pause gives the waiter time
                     // before shutdown continues.
-                    EventWaitHandle ev2 = EventWaitHandle.OpenExisting("exit_vpn");
-                    ev2.Set();
+                    EventWaitHandle exitEvent = EventWaitHandle.OpenExisting("exit_vpn");
+                    exitEvent.Set();
                     Thread.Sleep(500);
 
                 }

@@ -25,13 +25,13 @@ namespace VPN_Client_WPF
             GetActiveNic();
             // Null covers DHCP, an unmatched description and no adapter found. All are treated as
             // DHCP, so SetDefaultDNS clears the DNS list.
-            string[] adapters = GetDNS(_active_network);
-            if (adapters != null)
+            string[] dns_servers = GetDNS(_active_network);
+            if (dns_servers != null)
             {
                 // A list of one server leaves the second empty.
-                _default_dns1 = adapters[0];
-                if (adapters.Length > 1)
-                    _default_dns2 = adapters[1];
+                _default_dns1 = dns_servers[0];
+                if (dns_servers.Length > 1)
+                    _default_dns2 = dns_servers[1];
             }
             else
             {
@@ -89,14 +89,14 @@ namespace VPN_Client_WPF
 
             // Quotes are stripped so the name stays a single quoted netsh argument.
             String disable_command = "interface set interface \"" + (_name_active_network ?? "").Replace("\"", "") + "\" disable";
-            ProcessStartInfo psi1 = new ProcessStartInfo("netsh", disable_command);
-            Process p1 = new Process();
-            p1.StartInfo = psi1;
-            p1.StartInfo.CreateNoWindow = true;
-            p1.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            ProcessStartInfo netsh_info = new ProcessStartInfo("netsh", disable_command);
+            Process netsh_process = new Process();
+            netsh_process.StartInfo = netsh_info;
+            netsh_process.StartInfo.CreateNoWindow = true;
+            netsh_process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             // Start does not wait for netsh, so the adapter may still be up when this returns.
-            p1.Start();
-            p1.Dispose();
+            netsh_process.Start();
+            netsh_process.Dispose();
             // Saving the name lets EnableAdapter restore it, even in a later run.
             Properties.Settings.Default.string_disabled_nic = _name_active_network;
             Properties.Settings.Default.Save();
@@ -111,13 +111,13 @@ namespace VPN_Client_WPF
             Properties.Settings.Default.Save();
             Console.WriteLine("netsh " + enable_command);
 
-            ProcessStartInfo psi1 = new ProcessStartInfo("netsh", enable_command);
-            Process p1 = new Process();
-            p1.StartInfo = psi1;
-            p1.StartInfo.CreateNoWindow = true;
-            p1.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-            p1.Start();
-            p1.Dispose();
+            ProcessStartInfo netsh_info = new ProcessStartInfo("netsh", enable_command);
+            Process netsh_process = new Process();
+            netsh_process.StartInfo = netsh_info;
+            netsh_process.StartInfo.CreateNoWindow = true;
+            netsh_process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+            netsh_process.Start();
+            netsh_process.Dispose();
 
             return null;
         }

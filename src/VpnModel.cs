@@ -98,9 +98,9 @@ namespace VPN_Client_WPF
         {
             try
             {
-                string[] ld = File.ReadAllLines(@"keys/data");
-                _userName = ld[0];
-                _userPassword = ld[1];
+                string[] lines = File.ReadAllLines(@"keys/data");
+                _userName = lines[0];
+                _userPassword = lines[1];
             }
             catch
             {
@@ -110,8 +110,8 @@ namespace VPN_Client_WPF
 		// Search for an existing 'openvpn' process in the windows process trees
 		public Boolean IsOpenVpnRunning()
         {
-            Process[] pname = Process.GetProcessesByName("openvpn");
-            if (pname.FirstOrDefault() != null)
+            Process[] processes = Process.GetProcessesByName("openvpn");
+            if (processes.FirstOrDefault() != null)
             {
                 return true;
             }
@@ -544,8 +544,8 @@ namespace VPN_Client_WPF
             if (existingProcs.FirstOrDefault() != null)
             {
                 try{
-                    EventWaitHandle WaitHandle = EventWaitHandle.OpenExisting("exit_vpn");
-                    WaitHandle.Set();
+                    EventWaitHandle exitEvent = EventWaitHandle.OpenExisting("exit_vpn");
+                    exitEvent.Set();
                 }catch{
                 }
                 KillStunnel();

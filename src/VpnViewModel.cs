@@ -66,9 +66,9 @@ namespace VPN_Client_WPF
             if (e.PropertyName == "ErrorEvent")
             {
                 Window mainWindow = Application.Current.MainWindow;
-                var uw = new WrongPassword(ErrorMessage, 0);
-                uw.Show();
-                uw.Focus();
+                var errorWindow = new WrongPassword(ErrorMessage, 0);
+                errorWindow.Show();
+                errorWindow.Focus();
                 if (_model.Close == 1)
                 {
                     mainWindow.Close();
@@ -284,9 +284,9 @@ namespace VPN_Client_WPF
                 return;
             }
 
-            var uw = new SettingsWindow();
-            uw.Name = "SettingsVPN";
-            uw.Show();
+            var settingsWindow = new SettingsWindow();
+            settingsWindow.Name = "SettingsVPN";
+            settingsWindow.Show();
         }
 
         public static T IsWindowOpen<T>(string name = null) where T : Window
