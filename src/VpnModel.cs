@@ -168,8 +168,7 @@ namespace VPN_Client_WPF
                 vpn_process.StartInfo.Verb = "runas";
             }
 			// Create the openvpn argument vector
-			String server_ip = SelectedServer.IP.ToString().Trim();
-			server_ip = SelectedServer.IP.ToString().Trim();
+			String server_ip = SelectedServer.IP.Trim();
 			String main_options_args = "";
 			String pull_options_args = "";
 			connection_type_log = "Connection INFO: ";
@@ -286,8 +285,7 @@ namespace VPN_Client_WPF
 			};
 			
 			// Adding the password to the command
-			ProcessStartInfo password_info = obfsproxy_process.StartInfo;
-			password_info.Arguments += "--password=" + Properties.Settings.Default.xml_obfsproxy_password;
+			obfsproxy_process.StartInfo.Arguments += "--password=" + Properties.Settings.Default.xml_obfsproxy_password;
 			
 			// Configuring the output and exit funcitons
 			obfsproxy_process.OutputDataReceived += new DataReceivedEventHandler(AppendOutput);
@@ -309,7 +307,7 @@ namespace VPN_Client_WPF
             Config+="accept="+accept+"\n";
             Config+="connect="+connect+"\n";
             string[] lines = { Config };
-            File.WriteAllLines(@""+Properties.Resources.PATH_CFG_STUNNEL, lines);
+            File.WriteAllLines(Properties.Resources.PATH_CFG_STUNNEL, lines);
         }
 
 		// Log the exit of the dpi evasion tunnel
@@ -342,8 +340,7 @@ namespace VPN_Client_WPF
         public void ScreenLog(String message)
         {
             _logDisplay += message;
-            PropertyChangedEventArgs lgg = new PropertyChangedEventArgs("OpenOut");
-            PropertyChanged(this, lgg);
+            PropertyChanged(this, new PropertyChangedEventArgs("OpenOut"));
         }
 
 		/*
@@ -473,7 +470,7 @@ namespace VPN_Client_WPF
         {
             if (string.IsNullOrWhiteSpace(outline.Data)) return;
 
-            string msg = outline.Data.ToString();
+            string msg = outline.Data;
             if (msg.Contains("Do NOT rely on ScrambleSuit for strong security!"))
                 return;
             _logDisplay += msg + "\n";
@@ -512,8 +509,7 @@ namespace VPN_Client_WPF
             {
             }
 
-            PropertyChangedEventArgs lgg = new PropertyChangedEventArgs("OpenOut");
-            PropertyChanged(this, lgg);
+            PropertyChanged(this, new PropertyChangedEventArgs("OpenOut"));
         }
 
         private void handler_OpenVpnExit(object sender, EventArgs e)
@@ -529,8 +525,7 @@ namespace VPN_Client_WPF
 			if (Properties.Settings.Default.isDnsSet == 1)
 				_network_device.SetDefaultDNS();
 
-			PropertyChangedEventArgs lgg = new PropertyChangedEventArgs("OpenOut");
-			PropertyChanged(this, lgg);
+			PropertyChanged(this, new PropertyChangedEventArgs("OpenOut"));
 			PropertyChanged(this, new PropertyChangedEventArgs("ConnectChanged"));
 
         }
