@@ -129,7 +129,7 @@ namespace VPN_Client_WPF
         }
 
 
-        private static bool IsURLAccesible(string url)
+        private static bool IsURLAccessible(string url)
         {
             var request = (HttpWebRequest) WebRequest.Create(url);
             request.Timeout = 7500;
